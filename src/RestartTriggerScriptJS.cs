@@ -18,14 +18,14 @@ public class RestartTriggerScriptJS : MonoBehaviour
             if (!this.collider_used)
             {
                 Transform collider2 = collider.transform;
-                // Player driving a vehicle: restart is scheduled. Both checks can pass for one
-                // collider, but the flag is set in either branch.
+                // Player driving a vehicle, else the player on foot: one entry schedules one
+                // restart.
                 if ((Object)(sc_vehicle)((Component)collider2.root).GetComponent(typeof(sc_vehicle)) && (Object)((sc_vehicle)((Component)collider2.root).GetComponent(typeof(sc_vehicle))).driver && ((sc_man)((Component)((sc_vehicle)((Component)collider2.root).GetComponent(typeof(sc_vehicle))).driver).GetComponent(typeof(sc_man))).player)
                 {
                     this.Invoke("RestartLevel", (float)3);
                     this.collider_used = true;
                 }
-                if ((Object)(sc_man)((Component)collider2).GetComponent(typeof(sc_man)))
+                else if ((Object)(sc_man)((Component)collider2).GetComponent(typeof(sc_man)))
                 {
                     if (((sc_man)((Component)collider2).GetComponent(typeof(sc_man))).player)
                     {

@@ -418,3 +418,64 @@ public class ClassOtherEvent
     {
     }
 }
+
+/// <summary>
+/// Minimap icon number of a mission marker; 0 is no icon, and 6 marks a race's finish.
+/// </summary>
+public enum MisMiniMapIcon
+{
+    none,
+    target,
+    car,
+    man,
+    enemy,
+    item,
+    finish
+}
+
+/// <summary>
+/// A weapon choice in mission data; 0 is no weapon, any other value indexes
+/// sc_missions.weapon_type.
+/// </summary>
+public enum MisWeapon
+{
+    none,
+    weapon_1,
+    weapon_2,
+    weapon_3,
+    weapon_4,
+    weapon_5,
+    weapon_6,
+    weapon_7,
+    weapon_8,
+    weapon_9,
+    weapon_10,
+    weapon_11,
+    weapon_12,
+    weapon_13,
+    weapon_14,
+    weapon_15
+}
+
+/// <summary>
+/// One end of a distance condition.
+/// </summary>
+public enum MisDistance
+{
+    player,
+    point,
+    man,
+    car,
+    @object
+}
+
+/// <summary>
+/// How the entries of a distance condition count: every entry, each entry collected once, or one
+/// entry after another.
+/// </summary>
+public enum MisDistanceType
+{
+    all,
+    collect,
+    byStep
+}

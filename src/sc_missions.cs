@@ -145,8 +145,8 @@ public class sc_missions : MonoBehaviour
                 // The flag is read in MissionComplate to move leftover objects away and skip the
                 // result label during a restart.
                 this.have_to_restart = true;
-                ((Component)((Component)this.transform.Find(RuntimeServices.op_Addition("Mission_", this.mission_num)))
-                       .gameObject).SendMessage("HotRestart");
+                ((Component)this.transform.Find(RuntimeServices.op_Addition("Mission_", this.mission_num)))
+                       .gameObject.SendMessage("HotRestart");
             }
         }
         else
@@ -231,7 +231,7 @@ public class sc_missions : MonoBehaviour
         {
             if (num == this.mission_num)
             {
-                this.mission_transform = ((Component)((Component)this.transform.FindChild(
+                this.mission_transform = (Transform)((Component)((Component)this.transform.FindChild(
                                                       RuntimeServices.op_Addition("Mission_", num))).transform
                     );
                 this.mission_script =
@@ -243,12 +243,12 @@ public class sc_missions : MonoBehaviour
                 {
                     this.game_sc.CreateMinimapObject(0, this.mission_collider,
                                                   this.mission_collider.position);
-                    ((Component)((Component)this.transform.GetChild(num)).gameObject).SetActive(true);
+                    ((Component)this.transform.GetChild(num)).gameObject.SetActive(true);
                 }
             }
             else
             {
-                ((Component)((Component)this.transform.GetChild(num)).gameObject).SetActive(false);
+                ((Component)this.transform.GetChild(num)).gameObject.SetActive(false);
             }
             ;
             ++num;

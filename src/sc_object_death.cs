@@ -11,10 +11,11 @@ public class sc_object_death : MonoBehaviour
 
     void Damage(int _power)
     {
+        // A dead object ignores later hits, so the sound and the swap play once.
+        if (health <= 0) return;
+
         health -= _power;
         
-        // Health keeps dropping, so every later hit at or below zero replays the sound and the
-        // swap.
         if (health <= 0)
         {
             if (sound_death) AudioSource.PlayClipAtPoint(sound_death, transform.position);

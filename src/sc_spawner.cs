@@ -127,7 +127,7 @@ public class sc_spawner : MonoBehaviour
     /// Keeps only nodes strictly farther than MinSpawnDistance and strictly nearer than
     /// MaxSpawnDistance from Player.
     /// </summary>
-    TrafficSystemNode[] GetNodesInSpawnArea()
+    public TrafficSystemNode[] GetNodesInSpawnArea()
     {
         List<TrafficSystemNode> nodeList = new List<TrafficSystemNode>();
         for (int i = 0; i < TrafficNodeContainer.NodeContainer.Count; i++)
