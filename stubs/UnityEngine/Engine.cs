@@ -25,6 +25,7 @@ namespace UnityEngine
         public static IReadOnlyList<string> Drawn { get; private set; } = new List<string>();
         public static readonly List<AudioClip> played = new List<AudioClip>();
         public static readonly List<string> gizmos = new List<string>();
+        public static readonly List<string> levels = new List<string>();
         /// <summary>Exceptions thrown by the scripts; Unity logs them and goes on, and so does this.</summary>
         public static readonly List<Exception> errors = new List<Exception>();
 
@@ -38,9 +39,8 @@ namespace UnityEngine
             foreach (GameObject o in objects.Where(o => !o.transform.parent).ToList()) DestroyNow(o);
             objects.Clear(); destroys.Clear(); invokes.Clear(); coroutines.Clear();
             keys_up.Clear(); clicks.Clear(); typed = null; drawn.Clear(); Drawn = new List<string>();
-            played.Clear(); gizmos.Clear(); errors.Clear();
+            played.Clear(); gizmos.Clear(); levels.Clear(); errors.Clear();
             PlayerPrefs.DeleteAll();
-            Application.loadedLevelName = "";
             Time.time = 0; Time.frameCount = 0;
         }
 
@@ -179,9 +179,9 @@ namespace UnityEngine
         // ---- Unity's serializer: fill nulls, copy on Instantiate ----
 
         static IEnumerable<FieldInfo> SerializedFields(Type type) =>
-            type.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => !f.IsInitOnly && !f.IsNotSerialized);
+            type.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)));
 
-        static bool IsDataClass(Type t) => t.IsClass && !t.IsAbstract && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null;
+        static bool IsDataClass(Type t) => t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null;
 
         static Type ListItem(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
 

@@ -32,12 +32,10 @@ namespace UnityEngine
         public static void DeleteAll() => values.Clear();
     }
 
+    /// <summary>Loading a level only records its name on Engine.levels.</summary>
     public static class Application
     {
-        /// <summary>The level last loaded; nothing else is loaded.</summary>
-        public static string loadedLevelName { get; internal set; } = "";
-
-        public static void LoadLevel(string name) => loadedLevelName = name;
+        public static void LoadLevel(string name) => Engine.levels.Add(name);
     }
 
     public static class Screen
