@@ -51,6 +51,9 @@ public class CityScene
         s.missions.label_timer = Add<gui_label>("Timer", screen, Vector3.zero);
         s.missions.label_0 = Add<gui_label>("Help", screen, Vector3.zero);
         s.missions.label_1 = Add<gui_label>("Result", screen, Vector3.zero);
+        s.missions.label_timer.enabled = false;
+        s.missions.label_0.gameObject.SetActive(false);
+        s.missions.label_1.gameObject.SetActive(false);
         s.missions.button_skip = Button("Skip", screen);
         s.missions.button_restart = Button("Restart", screen);
         s.missions.button_restrt_text = Button("Help", screen);

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,6 +16,9 @@ public abstract class SceneTest : IDisposable
     {
         Engine.Reset();
         s = CityScene.Build();
+        Step.edit = new ClassEdit();
+        Step.next_event = new ClassNextEvent();
+        Step.mission_failed = new ClassNextEvent();
     }
 
     public void Dispose() => Assert.Empty(Engine.errors);
@@ -30,11 +34,19 @@ public abstract class SceneTest : IDisposable
     protected static Transform Point(float x, float z, string name = "point") =>
         CityScene.Add<Transform>(name, null, new Vector3(x, 0, z));
 
-    /// <summary>Runs frames until the missions show (1 s), then the player walks into Mission_0.</summary>
+    protected ClassNextEvent Complete => Step.mission_complete;
+
+    protected Transform Made(int i) => s.missions.objects[i];
+
+    /// <summary>Runs frames until the missions show (1 s); the player steps into Mission_0's zone and out.</summary>
     protected void StartMission()
     {
         Engine.Frames(55);
         s.Touch(s.zone);
         Engine.Frame();
+        s.Touch(s.zone, "OnTriggerExit");
     }
+
+    protected Transform Spawn(Transform prefab, float x, float z) =>
+        (Transform)Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity);
 }
