@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Drives its vehicle without a player: in a simple race it steers to each of the car's
-/// sc_racer.points in turn and stops after the last one.
+/// Drives its vehicle without a player: in a simple race, once someone is at the wheel, it steers
+/// to each of the car's sc_racer.points in turn and stops after the last one.
 /// </summary>
 [Serializable]
 public class sc_vehicle_bot : MonoBehaviour
@@ -14,7 +14,7 @@ public class sc_vehicle_bot : MonoBehaviour
 
     void Update()
     {
-        if (!race) return;
+        if (!race || !((sc_vehicle) GetComponent(typeof(sc_vehicle))).driver) return;
 
         sc_racer _racer = (sc_racer) GetComponent(typeof(sc_racer));
 
