@@ -16,7 +16,7 @@ public class sc_game : MonoBehaviour
     public List<Transform> vehicle = new List<Transform>();
     public List<ClassMinimapObject> minimap = new List<ClassMinimapObject>();
 
-    void Awake()
+    void Start()
     {
         if (!spawner) spawner = (sc_spawner) GetComponent(typeof(sc_spawner));
     }
