@@ -134,7 +134,7 @@ public class GameplayJobTests : SceneTest
 
     BoatBot Boat(float z, out Transform a, out Transform b)
     {
-        a = CityScene.Add<TrafficSystemNode>("A", null, new Vector3(0, 0, 60)).transform;
+        a = CityScene.Add<TrafficSystemNode>("A", null, new Vector3(20, 0, 60)).transform;
         b = CityScene.Add<TrafficSystemNode>("B", null, new Vector3(40, 0, 60)).transform;
         a.GetComponent<TrafficSystemNode>().nextBoatPoints.Add(b);
         b.GetComponent<TrafficSystemNode>().nextBoatPoints.Add(a);

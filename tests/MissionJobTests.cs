@@ -36,7 +36,7 @@ public class MissionJobTests : SceneTest
         Step.create.create_car[0].health_bar = Step.create.create_car[0].racer = true;
         Step.create.create_man.Add(new ClassManCreate { man = s.man, point = Point(5, 20), weapon = MisWeapon.weapon_3, health = 50 });
         Step.create.create_object.Add(new ClassObjectCreate { @object = box, point = Point(0, 30), minimap_icon = MisMiniMapIcon.item });
-        Step.edit.car.Add(new ClassCarEdit { damage = 300, engine_start = true });
+        Step.edit.car.Add(new ClassCarEdit { damage = 300, engine_start = true, set_position = Point(30, 30) });
         Step.edit.man.Add(new ClassManEdit { team = 2, sit_car = new ClassManSitCar { sit_car = true, engine_start = true } });
         Step.edit.player = new ClassPlayerEdit { police = true, add_star = 3 };
         StartMission();
@@ -45,7 +45,7 @@ public class MissionJobTests : SceneTest
         sc_vehicle car = Made(0).GetComponent<sc_vehicle>();
         sc_man man = Made(1).GetComponent<sc_man>();
         Assert.True(car.health_bar && !car.dellete && car.engine && car.GetComponent<RCCAICarController>().engineRunning);
-        Assert.Equal(700, car.health);
+        Assert.Equal((700, new Vector3(30, 0, 30)), (car.health, man.transform.position));
         Assert.Same(s.mission, car.GetComponent<sc_racer>().script_mission);
         Assert.Equal(man.transform, car.driver);
         Assert.Equal((50, 2, 11), (man.health, man.team, man.GetComponent<sc_weapon>().weapon_select));
