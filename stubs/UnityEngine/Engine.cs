@@ -60,7 +60,9 @@ namespace UnityEngine
             foreach (var inv in invokes.Where(i => i.at <= Time.time).OrderBy(i => i.at).ToList())
             {
                 invokes.Remove(inv);
-                if (inv.target && inv.target.gameObject.activeInHierarchy) Call(inv.target, inv.method);
+                if (!inv.target || !inv.target.gameObject.activeInHierarchy) continue;
+                if (Method(inv.target.GetType(), inv.method, 0) == null) Error(new MissingMethodException("Invoke: " + inv.method + " couldn't be called."));
+                Call(inv.target, inv.method);
             }
             foreach (var co in coroutines.Where(c => c.frame < Time.frameCount).ToList())
             {
