@@ -107,15 +107,16 @@ namespace UnityEngine
             Console.Error.WriteLine(e.GetType().Name + ": " + e.Message);
         }
 
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+
+        /// <summary>A script's method by name, private ones too; looked up once a type.</summary>
         internal static MethodInfo Method(Type type, string name, int parameters)
         {
-            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+            if (methods.TryGetValue((type, name, parameters), out MethodInfo found)) return found;
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == parameters);
-                if (m != null) return m;
-            }
-            return null;
+            return methods[(type, name, parameters)] = found;
         }
 
         static void Run(MonoBehaviour b, string name)

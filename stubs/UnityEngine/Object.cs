@@ -103,7 +103,7 @@ namespace UnityEngine
             bool received = false;
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
             {
-                var m = Engine.Method(b.GetType(), methodName, value == null ? 0 : 1) ?? Engine.Method(b.GetType(), methodName, 0);
+                var m = (value == null ? null : Engine.Method(b.GetType(), methodName, 1)) ?? Engine.Method(b.GetType(), methodName, 0);
                 if (m == null || b.destroyed) continue;
                 received = true;
                 Engine.Call(b, m, m.GetParameters().Length == 1 ? new[] { value } : null, true);
