@@ -31,7 +31,7 @@ public class sc_spawner : MonoBehaviour
     void UpdateSpawnDistance()
     {
         MinSpawnDistance = 80; // spawn distance
-        MaxSpawnDistance = MinSpawnDistance;
+        MaxSpawnDistance = MinSpawnDistance + 60;
 
         if (MaxSpawnDistance > 240) MaxSpawnDistance = 240;
 

@@ -65,7 +65,6 @@ public class MissionEditTests : SceneTest
         s.car.GetComponent<sc_vehicle>().sirena = sirena;
         Step.edit.car.Add(new ClassCarEdit { go_to_target = true });
         Engine.Frames(55);
-        s.spawner.MaxSpawnDistance = 200;
         s.Touch(s.zone);
         Engine.Frame();
         Assert.Equal(node, Made(0).GetComponent<RCCAICarController>().target);
