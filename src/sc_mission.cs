@@ -605,9 +605,9 @@ public class sc_mission : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Checks every condition group of one outcome. Each group that is met calls NextEvent on its
-	/// own, so more than one group can fire in the same call. If next_event is set, the outcome
-	/// fires at once.
+	/// Checks every condition group of one outcome. The first group that is met calls NextEvent
+	/// and ends the call, so one call fires the outcome at most once. If next_event is set, the
+	/// outcome fires at once.
 	/// </summary>
 	public virtual bool UpdateNextEvent (ClassMission _event, ClassNextEvent _next_event, int _type)
 	{
@@ -655,9 +655,9 @@ public class sc_mission : MonoBehaviour
 				// By default every listed character must be dead. With only_one_man_condition set,
 				// one dead character is enough. An index past the list counts as not dead.
 				if(activate && !_next_event.only_one_man_condition)
-				NextEvent(_type);
+				return NextEvent(_type);
 				else if(one_man && _next_event.only_one_man_condition)
-				NextEvent(_type);
+				return NextEvent(_type);
 				
 				
 			}
@@ -688,9 +688,9 @@ public class sc_mission : MonoBehaviour
 				
 				
 				if(activate && !_next_event.only_one_car_condition)
-				NextEvent(_type);
+				return NextEvent(_type);
 				else if(one_car && _next_event.only_one_car_condition)
-				NextEvent(_type);
+				return NextEvent(_type);
 				
 				
 			}
@@ -893,11 +893,11 @@ public class sc_mission : MonoBehaviour
 				// Without only_one_condition_distance, every checked entry must be met. With it,
 				// one met entry is enough.
 				if(!_next_event.only_one_condition_distance && _activate!=false)
-				NextEvent(_type);
+				return NextEvent(_type);
 				else if(_next_event.only_one_condition_distance)
 				{
 					if(_activate_collect)
-					NextEvent(_type);
+					return NextEvent(_type);
 				}
 				
 			}
@@ -971,11 +971,11 @@ public class sc_mission : MonoBehaviour
 			
 			
 			if(!_next_event.sit_car.only_one_condition && activate_sit!=false)
-			NextEvent(_type);
+			return NextEvent(_type);
 			else if(_next_event.sit_car.only_one_condition)
 			{
 				if(sit_car)
-				NextEvent(_type);
+				return NextEvent(_type);
 			}
 			
 			
@@ -1023,10 +1023,10 @@ public class sc_mission : MonoBehaviour
 					script_mission.label_timer.enabled=false;
 					
 					
-					NextEvent(_type);
 					_next_event.temp_timer=0; // clear timer
 					
 					timer_sound=1;
+					return NextEvent(_type);
 				}
 			}
 			
@@ -1079,7 +1079,7 @@ public class sc_mission : MonoBehaviour
 				
 				
 				if(next)
-				NextEvent(_type);
+				return NextEvent(_type);
 				
 			}
 			
@@ -1147,12 +1147,13 @@ public class sc_mission : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Resets the runtime state of all steps and outcomes (objects, steps, timers, collected flags)
-	/// so the mission can be run again from the start.
+	/// Resets the runtime state of the mission, its steps and outcomes (running step, objects,
+	/// steps, timers, collected flags) so the mission can be run again from the start.
 	/// </summary>
 	public virtual void ClearEvents ()
 	{
 		
+		current_event=null; num_event=0; timer_sound=1;
 		ClearEvent(mission_complete);
 		ClearEvent(mission_failed);
 		

@@ -172,4 +172,36 @@ public class MissionRuleTests : SceneTest
         Engine.Frame();
         Assert.Equal(1000, s.purse.money);
     }
+
+    [Fact]
+    public void KeyMEndsTheWholeMissionAndEnteringAgainStartsAtStepZero()
+    {
+        Step.next_event.activate = true;
+        Step.next_event.timer = 3;
+        ClassMission next = NewStep();
+        next.create.create_object.Add(new ClassObjectCreate { @object = Box, point = Point(0, 30) });
+        next.mission_complete.activate = next.mission_complete.next_event = true;
+        s.mission.@event.Add(next);
+        StartMission();
+        Engine.KeyUp(KeyCode.M);
+        Engine.Frames(200);
+        Assert.Empty(s.missions.objects);
+        Assert.Equal((0, 0), (s.purse.money, PlayerPrefs.GetInt("mission2")));
+        s.Touch(s.zone);
+        Engine.Frame();
+        Assert.Equal(Made(0), Step.objects.car.Single());
+    }
+
+    [Fact]
+    public void TwoCompleteGroupsMetInOneFramePayOnce()
+    {
+        AddMen(1);
+        Complete.man_death.Add(new ClassEventDeath { @object = 0 });
+        StartMission();
+        Made(1).GetComponent<sc_man>().health = 0;
+        s.player.transform.position = s.finish.position;
+        Engine.Frame();
+        Assert.Equal((1000, 1), (s.purse.money, PlayerPrefs.GetInt("mission2")));
+        Assert.Equal(s.missions.sound_mc, Engine.played.Single());
+    }
 }
