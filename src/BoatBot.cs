@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -10,6 +11,7 @@ public class BoatBot : MonoBehaviour
     public int _direction;
     private sc_vehicle _controller;
     public bool move;
+    private List<Collider> boats = new List<Collider>();
     public Vector3 test;
 
     public virtual void Awake()
@@ -112,6 +114,7 @@ public class BoatBot : MonoBehaviour
     {
         if ((other.transform.root.tag == "Boat"))
         {
+            boats.Add(other);
             move = false;
         }
     }
@@ -120,7 +123,10 @@ public class BoatBot : MonoBehaviour
     {
         if ((other.transform.root.tag == "Boat"))
         {
-            move = true;
+            // Moves on only when no boat is left inside; a boat destroyed inside sends no exit.
+            boats.Remove(other);
+            boats.RemoveAll(b => !b);
+            move = boats.Count == 0;
         }
     }
 }

@@ -10,15 +10,16 @@ public class Button : MonoBehaviour
     public string text = string.Empty;
     public Rect rect = new Rect(0, 0, 100, 50);
 
-    bool down = false;
+    int pressed_frame = -1;
 
     void OnGUI()
     {
-        down = GUI.Button(rect, text);
+        // OnGUI runs more than once a frame, and only the call that saw the press returns true.
+        if (GUI.Button(rect, text)) pressed_frame = Time.frameCount;
     }
 
     public bool IsDownPressed()
     {
-        return down;
+        return Time.frameCount == pressed_frame + 1;
     }
 }

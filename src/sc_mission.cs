@@ -640,6 +640,7 @@ public class sc_mission : MonoBehaviour
 					ed=_next_event.man_death[i];
 					if(ed.other_event)
 					cur_event=@event[ed.@event];
+					else cur_event=_event;
 					
 					if(cur_event.objects.man.Count>ed.@object)
 					if(cur_event.objects.man[ed.@object].GetComponent<sc_man>().health<=0)
@@ -675,6 +676,7 @@ public class sc_mission : MonoBehaviour
 					ed=_next_event.car_death[i];
 					if(ed.other_event)
 					cur_event=@event[ed.@event];
+					else cur_event=_event;
 					
 					if(cur_event.objects.car.Count>ed.@object)
 					if(!(cur_event.objects.car[ed.@object].GetComponent<sc_vehicle>().health>0))
@@ -752,9 +754,11 @@ public class sc_mission : MonoBehaviour
 						
 						if(msc.other_event_from)
 						event_from=@event[msc.event_from];
+						else event_from=_event;
 						
 						if(msc.other_event_to)
 						event_to=@event[msc.event_to];
+						else event_to=_event;
 						
 						
 						
@@ -830,7 +834,16 @@ public class sc_mission : MonoBehaviour
 						}
 						else
 						{
-							if(Vector3.Distance(pos,pos2)<msc.distance || msc.collect)
+							// This option stops a player who is getting into, sitting in, or
+							// leaving a vehicle from meeting or collecting the condition.
+							bool player_in_car=false;
+							if(msc.player_not_car)
+							if(msc.from==MisDistance.player || msc.to==MisDistance.player)
+							
+							if(script_mission.player.GetComponent<sc_man>().doing=="sit_vehicle" || script_mission.player.GetComponent<sc_man>().doing=="go_to_vehicle" || script_mission.player.GetComponent<sc_man>().doing=="go_out_vehicle")
+							player_in_car=true;
+							
+							if((Vector3.Distance(pos,pos2)<msc.distance || msc.collect) && !player_in_car)
 							{
 								if(_next_event.type_distance==MisDistanceType.collect || _next_event.type_distance==MisDistanceType.byStep)
 								if(!msc.collect)
@@ -870,14 +883,6 @@ public class sc_mission : MonoBehaviour
 								}
 								
 								_activate_collect=true;
-								
-								// This option stops a player who is getting into, sitting in, or
-								// leaving a vehicle from meeting the condition.
-								if(msc.player_not_car)
-								if(msc.from==MisDistance.player || msc.to==MisDistance.player)
-								
-								if(script_mission.player.GetComponent<sc_man>().doing=="sit_vehicle" || script_mission.player.GetComponent<sc_man>().doing=="go_to_vehicle" || script_mission.player.GetComponent<sc_man>().doing=="go_out_vehicle")
-								_activate=false;
 								
 							}
 							else 
@@ -955,9 +960,11 @@ public class sc_mission : MonoBehaviour
 					
 					if(msc.other_event)
 					cur_event_man=@event[msc.@event];
+					else cur_event_man=_event;
 					
 					if(msc.car_other_event)
 					cur_event_car=@event[msc.car_event];
+					else cur_event_car=_event;
 					
 					if(cur_event_man.objects.man[msc.man].GetComponent<sc_man>().doing=="sit_vehicle" && cur_event_man.objects.man[msc.man].GetComponent<sc_man>().vehicle==cur_event_car.objects.car[msc.car])
 					sit_car=true;

@@ -314,6 +314,7 @@ public class sc_missions : MonoBehaviour
                                      (float)1);
         }
         this.game_sc.DeleteAllMinimapObject();
+        this.mission_script.ClearEvents();
         // Re-activating picks the next mission on success or skip, or the same one again on
         // failure.
         this.ActivateMissions();
@@ -389,7 +390,6 @@ public class sc_missions : MonoBehaviour
             ;
             ++j;
         }
-        this.mission_script.ClearEvents();
         this.objects.Clear();
         ((sc_man)((Component)this.player).GetComponent(typeof(sc_man))).team = 0;
         ((Behaviour)this.label_timer).enabled = false;

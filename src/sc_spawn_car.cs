@@ -43,6 +43,14 @@ public class sc_spawn_car : MonoBehaviour
 
     void Update()
     {
+        // The help text is counted down here, as OnGUI runs more than once a frame.
+        if (help)
+        {
+            timer += Time.deltaTime;
+            
+            if (timer >= 5) {timer = 0; help = false;}
+        }
+
         if (create && player)
         {
             distance = Vector3.Distance(transform.position, player.position);
@@ -217,10 +225,6 @@ public class sc_spawn_car : MonoBehaviour
     {
         if (help)
         {
-            timer += Time.deltaTime;
-            
-            if (timer >= 5) {timer = 0; help = false;}
-            
             DrawText(new Vector2(Screen.width / 2, Screen.height / 4), text[game_sc.language].language[help_num], gui_style_0);
             
         }
@@ -237,7 +241,7 @@ public class sc_spawn_car : MonoBehaviour
     }
 
     /// <summary>
-    /// Restarts the 5-second display that OnGUI counts down.
+    /// Restarts the 5-second display that Update counts down.
     /// </summary>
     void AddHelp(int _num)
     {

@@ -112,15 +112,15 @@ public class sc_spawner : MonoBehaviour
 
     void DestroyUnneededObject(Transform obj)
     {
-        // Needs sc_vehicle on obj. Destroy takes effect at frame end, so reading place after the
-        // call still works.
+        // Needs sc_vehicle on obj. Its passengers are destroyed with it, and a vehicle with no
+        // seats too.
         for (int i = 0; i < ((sc_vehicle) obj.gameObject.GetComponent(typeof(sc_vehicle))).place.Length; i++)
         {
             if (((sc_vehicle) obj.gameObject.GetComponent(typeof(sc_vehicle))).place[i].man != null)
                 Destroy(((sc_vehicle) obj.gameObject.GetComponent(typeof(sc_vehicle))).place[i].man.gameObject);
-
-                Destroy(obj.gameObject.gameObject);
         }
+
+        Destroy(obj.gameObject.gameObject);
     }
 
     /// <summary>

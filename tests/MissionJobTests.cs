@@ -100,14 +100,20 @@ public class MissionJobTests : SceneTest
     [Fact]
     public void J5_KeyMFailsAndKeyNCompletesWith5000()
     {
+        Transform m1 = Spawn(s.mission.transform, 0, 0);
+        m1.name = "Mission_1";
+        m1.parent = s.missions.transform;
         StartMission();
         Engine.KeyUp(KeyCode.M);
         Engine.Frames(2);
         Assert.Equal(("Mission failed!", Color.red), (s.missions.label_1.text, s.missions.label_1.gui_style.normal.textColor));
         Assert.Equal(new[] { s.missions.sound_mf }, Engine.played);
+        s.Touch(s.zone);
+        Engine.Frame();
         Engine.KeyUp(KeyCode.N);
         Engine.Frame();
         Assert.Equal((5000, 1), (s.purse.money, PlayerPrefs.GetInt("mission2")));
+        Assert.Empty(Step.objects.car);
     }
 
     [Fact]

@@ -55,17 +55,56 @@ public class MissionRuleTests : SceneTest
         Assert.Equal(onlyOne ? 1000 : 0, s.purse.money);
     }
 
-    [Fact]
-    public void PlayerInACarDoesNotMeetADistanceMeantForHimOnFoot()
+    [Theory, InlineData(false), InlineData(true)]
+    public void PlayerInACarNeitherMeetsNorCollectsADistanceMeantForHimOnFoot(bool onlyOne)
     {
+        Complete.type_distance = MisDistanceType.collect;
+        Complete.only_one_condition_distance = onlyOne;
         Complete.distance[0].player_not_car = true;
         StartMission();
         s.player.SitVehicle(Made(0), Made(0).GetComponent<sc_vehicle>().place[0], false);
         Made(0).position = s.finish.position;
         Engine.Frames(5);
-        Assert.Equal(0, s.purse.money);
+        Made(0).position = Vector3.zero;
         s.player.GoOutVehicle();
         Engine.Frame();
+        Assert.Equal(0, s.purse.money);
+        s.Walk(s.finish.position);
+        Assert.Equal(1000, s.purse.money);
+    }
+
+    [Theory, InlineData("man"), InlineData("car"), InlineData("distance"), InlineData("sit")]
+    public void AnEntryOfTheRunningStepAfterOneOfAnotherStepLooksInTheRunningStep(string group)
+    {
+        AddMen(1);
+        Step.next_event.activate = Step.next_event.next_event = true;
+        ClassMission next = NewStep();
+        next.create.create_car.Add(new ClassCarCreate { car = s.car, point = Point(-10, 20) });
+        next.create.create_man.Add(new ClassManCreate { man = s.man, point = Point(-5, 10) });
+        ClassNextEvent done = next.mission_complete;
+        done.activate = true;
+        Transform goal = Point(0, -40);
+        if (group == "man") { done.man_death.Add(new ClassEventDeath { other_event = true }); done.man_death.Add(new ClassEventDeath()); }
+        if (group == "car") { done.car_death.Add(new ClassEventDeath { other_event = true }); done.car_death.Add(new ClassEventDeath()); }
+        if (group == "distance")
+            foreach (bool other in new[] { true, false })
+                done.distance.Add(new ClassMisDistance { other_event_from = other, from = MisDistance.car, to = MisDistance.point, point_to = goal, distance = 5 });
+        done.sit_car = new ClassSitCar();
+        if (group == "sit")
+            foreach (bool other in new[] { true, false })
+                done.sit_car.man_sit_car.Add(new ClassMSC { other_event = other, car_other_event = other });
+        s.mission.@event.Add(next);
+        StartMission();
+        foreach (ClassMission step in new[] { Step, next })
+        {
+            Assert.Equal(0, s.purse.money);
+            Transform man = step.objects.man[0], car = step.objects.car[0];
+            if (group == "man") man.GetComponent<sc_man>().health = 0;
+            if (group == "car") car.GetComponent<sc_vehicle>().health = 0;
+            if (group == "distance") car.position = goal.position;
+            if (group == "sit") man.GetComponent<sc_man>().SitVehicle(car, car.GetComponent<sc_vehicle>().place[0], false);
+            Engine.Frames(2);
+        }
         Assert.Equal(1000, s.purse.money);
     }
 
