@@ -1102,10 +1102,10 @@ public class sc_mission : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Ends the mission. _index true means success. Afterwards the Update loop stops, because
+	/// Ends the mission. _complete true means success. Afterwards the Update loop stops, because
 	/// current_event is null, until a step is set again.
 	/// </summary>
-	public virtual void MissionComplate (bool _index, int _money)
+	public virtual void MissionComplate (bool _complete, int _money)
 	{
 		
 		current_event=null;
@@ -1113,7 +1113,7 @@ public class sc_mission : MonoBehaviour
 		
 		
 		
-		script_mission.MissionComplate(_index,_money,false,false);
+		script_mission.MissionComplate(_complete,_money,false,false);
 		ClearObjects();
 		
 		
@@ -1142,7 +1142,7 @@ public class sc_mission : MonoBehaviour
 		
 		if(LoadNewScene)
 		{
-			if(_index)
+			if(_complete)
 			{
 				PlayerPrefs.SetInt("missionZero",1);
 				PlayerPrefs.SetInt("advancedControl",1);

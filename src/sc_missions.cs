@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class sc_missions : MonoBehaviour
@@ -60,29 +58,29 @@ public class sc_missions : MonoBehaviour
             this.mission_num = PlayerPrefs.GetInt("mission2");
         }
         this.game_ob = GameObject.Find("Game").transform;
-        this.game_sc = (sc_game)((Component)this.game_ob).GetComponent(typeof(sc_game));
+        this.game_sc = (sc_game)this.game_ob.GetComponent(typeof(sc_game));
         this.player = this.game_sc.player;
-        this.player_sc = (sc_player)((Component)this.game_ob).GetComponent(typeof(sc_player));
+        this.player_sc = (sc_player)this.game_ob.GetComponent(typeof(sc_player));
         // Sixteen-entry lookup table; the index is the weapon choice stored in mission data.
         this.weapon_type = new int[16];
-        this.weapon_type[0x0] = 40;
-        this.weapon_type[0x1] = 40;
-        this.weapon_type[0x2] = 0x29;
-        this.weapon_type[0x3] = 11;
-        this.weapon_type[0x4] = 6;
-        this.weapon_type[0x5] = 12;
-        this.weapon_type[0x6] = 7;
-        this.weapon_type[0x7] = 15;
-        this.weapon_type[0x8] = 14;
-        this.weapon_type[0x9] = 13;
-        this.weapon_type[0xA] = 10;
-        this.weapon_type[0xB] = 0x10;
-        this.weapon_type[0xC] = 30;
-        this.weapon_type[0xD] = 0x11;
-        this.weapon_type[0xE] = 0x12;
-        this.weapon_type[0xF] = 0x13;
+        this.weapon_type[0] = 40;
+        this.weapon_type[1] = 40;
+        this.weapon_type[2] = 41;
+        this.weapon_type[3] = 11;
+        this.weapon_type[4] = 6;
+        this.weapon_type[5] = 12;
+        this.weapon_type[6] = 7;
+        this.weapon_type[7] = 15;
+        this.weapon_type[8] = 14;
+        this.weapon_type[9] = 13;
+        this.weapon_type[10] = 10;
+        this.weapon_type[11] = 16;
+        this.weapon_type[12] = 30;
+        this.weapon_type[13] = 17;
+        this.weapon_type[14] = 18;
+        this.weapon_type[15] = 19;
         // Activation is delayed by one second, which gives other startup code time to run first.
-        this.Invoke("AfterStart", (float)1);
+        this.Invoke("AfterStart", 1);
     }
 
     public virtual void AfterStart()
@@ -96,26 +94,26 @@ public class sc_missions : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        if ((Object)this.mission_collider)
+        if (this.mission_collider)
         {
             if (!this.activate)
             {
-                if ((Object)((sc_trigger)((Component)this.mission_collider).GetComponent(typeof(sc_trigger))).collision)
+                if (((sc_trigger)this.mission_collider.GetComponent(typeof(sc_trigger))).collision)
                 {
-                    Transform collision = ((sc_trigger)((Component)this.mission_collider).GetComponent(typeof(sc_trigger))).collision;
+                    Transform collision = ((sc_trigger)this.mission_collider.GetComponent(typeof(sc_trigger))).collision;
                     // A vehicle driven by the player counts as the player entering, so the zone
                     // starts whether the player walks or drives in.
                     if (
-                      (Object)(sc_vehicle)((Component)collision.root).GetComponent(typeof(sc_vehicle)) && (Object)((sc_vehicle)((Component)collision.root).GetComponent(typeof(sc_vehicle))).driver && ((sc_man)((Component)((sc_vehicle)((Component)collision.root).GetComponent(typeof(sc_vehicle))).driver).GetComponent(typeof(sc_man))).player
+                      (sc_vehicle)collision.root.GetComponent(typeof(sc_vehicle)) && ((sc_vehicle)collision.root.GetComponent(typeof(sc_vehicle))).driver && ((sc_man)((sc_vehicle)collision.root.GetComponent(typeof(sc_vehicle))).driver.GetComponent(typeof(sc_man))).player
                     )
                     {
-                        collision = ((sc_vehicle)((Component)collision.root).GetComponent(typeof(sc_vehicle))).driver;
+                        collision = ((sc_vehicle)collision.root.GetComponent(typeof(sc_vehicle))).driver;
                     }
-                    else if ((Object)(sc_man)((Component)collision.root).GetComponent(typeof(sc_man)))
+                    else if ((sc_man)collision.root.GetComponent(typeof(sc_man)))
                     {
                         collision = collision.root;
                     }
-                    if ((Object)((sc_man)((Component)collision).GetComponent(typeof(sc_man))) && ((sc_man)((Component)collision).GetComponent(typeof(sc_man))).player)
+                    if ((sc_man)collision.GetComponent(typeof(sc_man)) && ((sc_man)collision.GetComponent(typeof(sc_man))).player)
                     {
                         // Starts once only, because activate stays true until MissionComplate
                         // clears it.
@@ -126,15 +124,15 @@ public class sc_missions : MonoBehaviour
         }
         if (this.activate)
         {
-            if (!((Component)this.button_restrt_text).gameObject.active)
+            if (!this.button_restrt_text.gameObject.active)
             {
-                ((Component)this.button_restrt_text).gameObject.SetActive(true);
-                ((Behaviour)this.button_restrt_text).enabled = true;
+                this.button_restrt_text.gameObject.SetActive(true);
+                this.button_restrt_text.enabled = true;
             }
-            if (!((Component)this.button_restart).gameObject.active)
+            if (!this.button_restart.gameObject.active)
             {
-                ((Component)this.button_restart).gameObject.SetActive(true);
-                ((Behaviour)this.button_restart).enabled = true;
+                this.button_restart.gameObject.SetActive(true);
+                this.button_restart.enabled = true;
             }
             if (this.button_restrt_text.IsDownPressed())
             {
@@ -145,21 +143,20 @@ public class sc_missions : MonoBehaviour
                 // The flag is read in MissionComplate to move leftover objects away and skip the
                 // result label during a restart.
                 this.have_to_restart = true;
-                ((Component)this.transform.Find(RuntimeServices.op_Addition("Mission_", this.mission_num)))
-                       .gameObject.SendMessage("HotRestart");
+                this.transform.Find("Mission_" + this.mission_num).gameObject.SendMessage("HotRestart");
             }
         }
         else
         {
-            if (((Component)this.button_restart).gameObject.active)
+            if (this.button_restart.gameObject.active)
             {
-                ((Component)this.button_restart).gameObject.SetActive(false);
-                ((Behaviour)this.button_restart).enabled = false;
+                this.button_restart.gameObject.SetActive(false);
+                this.button_restart.enabled = false;
             }
-            if (((Component)this.button_restrt_text).gameObject.active)
+            if (this.button_restrt_text.gameObject.active)
             {
-                ((Component)this.button_restrt_text).gameObject.SetActive(false);
-                ((Behaviour)this.button_restrt_text).enabled = false;
+                this.button_restrt_text.gameObject.SetActive(false);
+                this.button_restrt_text.enabled = false;
             }
         }
         if (this.help)
@@ -167,10 +164,10 @@ public class sc_missions : MonoBehaviour
             this.label_0.text = this.text[1];
             this.help_timer += Time.deltaTime;
             // Help text stays up for 5 seconds, then the label is hidden and the timer reset.
-            if (!((double)this.help_timer <= 5))
+            if (this.help_timer > 5)
             {
-                ((Component)this.label_0).gameObject.SetActive(false);
-                this.help_timer = (float)0;
+                this.label_0.gameObject.SetActive(false);
+                this.help_timer = 0;
                 this.help = false;
             }
         }
@@ -188,14 +185,14 @@ public class sc_missions : MonoBehaviour
             }
             this.misend_timer += Time.deltaTime;
             // The win or lose label also stays up for 5 seconds.
-            if (!((double)this.misend_timer <= 5))
+            if (this.misend_timer > 5)
             {
-                ((Component)this.label_1).gameObject.SetActive(false);
-                this.misend_timer = (float)0;
+                this.label_1.gameObject.SetActive(false);
+                this.misend_timer = 0;
                 this.mission_end = false;
             }
         }
-        // M fails the current mission and N completes it with 0x1388 (5000) money; both run
+        // M fails the current mission and N completes it with 5000 money; both run
         // without any other check.
         if (Input.GetKeyUp(KeyCode.M))
         {
@@ -203,7 +200,7 @@ public class sc_missions : MonoBehaviour
         }
         if (Input.GetKeyUp(KeyCode.N))
         {
-            this.MissionComplate(true, 0x1388, false, false);
+            this.MissionComplate(true, 5000, false, false);
         }
     }
 
@@ -215,7 +212,7 @@ public class sc_missions : MonoBehaviour
     {
         this.activate = true;
         this.objects.Clear();
-        this.game_sc.DeleteMinimapObject(this.mission_collider, (Transform)null);
+        this.game_sc.DeleteMinimapObject(this.mission_collider, null);
         this.mission_script.SetEvent(0);
     }
 
@@ -226,16 +223,13 @@ public class sc_missions : MonoBehaviour
     public virtual void ActivateMissions()
     {
         int num = 0;
-        int childIndex = this.transform.childCount;
-        while (num < childIndex)
+        int childCount = this.transform.childCount;
+        while (num < childCount)
         {
             if (num == this.mission_num)
             {
-                this.mission_transform = (Transform)((Component)((Component)this.transform.FindChild(
-                                                      RuntimeServices.op_Addition("Mission_", num))).transform
-                    );
-                this.mission_script =
-            (sc_mission)((Component)this.mission_transform).GetComponent(typeof(sc_mission));
+                this.mission_transform = this.transform.FindChild("Mission_" + num);
+                this.mission_script = (sc_mission)this.mission_transform.GetComponent(typeof(sc_mission));
                 this.mission_collider = this.mission_transform.FindChild("collider");
                 this.mission_points = this.mission_transform.FindChild("points");
                 // A mission with no events gets no minimap icon and is not shown.
@@ -243,14 +237,13 @@ public class sc_missions : MonoBehaviour
                 {
                     this.game_sc.CreateMinimapObject(0, this.mission_collider,
                                                   this.mission_collider.position);
-                    ((Component)this.transform.GetChild(num)).gameObject.SetActive(true);
+                    this.transform.GetChild(num).gameObject.SetActive(true);
                 }
             }
             else
             {
-                ((Component)this.transform.GetChild(num)).gameObject.SetActive(false);
+                this.transform.GetChild(num).gameObject.SetActive(false);
             }
-            ;
             ++num;
         }
     }
@@ -271,11 +264,11 @@ public class sc_missions : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends the current mission. _skip moves on with no money or sound; _index marks success;
+    /// Ends the current mission. _skip moves on with no money or sound; _complete marks success;
     /// _restart stops the failure sound and the result label.
     /// </summary>
     public virtual void MissionComplate(
-      bool _index,
+      bool _complete,
       int _money,
       bool _skip,
       bool _restart
@@ -283,16 +276,14 @@ public class sc_missions : MonoBehaviour
     {
         // The race checkpoint is moved to its off point first, so a race checkpoint does not
         // outlast the mission.
-        Transform transform = ((Component)((Component)((Component)((Component)this.player).GetComponent<sc_man>().player_sc)
-                                           .GetComponent<sc_spawner>().RaceFlag).GetComponent<sc_raceflag>().CheckPoint).transform;
-        transform.position = ((Component)((Component)((Component)((Component)this.player).GetComponent<sc_man>().player_sc)
-                                      .GetComponent<sc_spawner>().RaceFlag).GetComponent<sc_raceflag>().OffPoint).transform.position;
+        this.player.GetComponent<sc_man>().player_sc.GetComponent<sc_spawner>().RaceFlag.GetComponent<sc_raceflag>().CheckPoint.position =
+            this.player.GetComponent<sc_man>().player_sc.GetComponent<sc_spawner>().RaceFlag.GetComponent<sc_raceflag>().OffPoint.position;
         if (_skip)
         {
             this.mission_num++;
             PlayerPrefs.SetInt("mission2", this.mission_num);
         }
-        else if (_index)
+        else if (_complete)
         {
             this.mission_num++;
             if (_money > 0)
@@ -302,16 +293,14 @@ public class sc_missions : MonoBehaviour
             // The new index is saved before the missions are re-activated, so the next mission is
             // the one shown.
             PlayerPrefs.SetInt("mission2", this.mission_num);
-            if ((Object)this.sound_mc)
+            if (this.sound_mc)
             {
-                AudioSource.PlayClipAtPoint(this.sound_mc, this.transform.position,
-                                         (float)1);
+                AudioSource.PlayClipAtPoint(this.sound_mc, this.transform.position, 1);
             }
         }
-        else if (!_restart && (!_index && (Object)this.sound_mf))
+        else if (!_restart && (!_complete && this.sound_mf))
         {
-            AudioSource.PlayClipAtPoint(this.sound_mf, this.transform.position,
-                                     (float)1);
+            AudioSource.PlayClipAtPoint(this.sound_mf, this.transform.position, 1);
         }
         this.game_sc.DeleteAllMinimapObject();
         this.mission_script.ClearEvents();
@@ -320,93 +309,80 @@ public class sc_missions : MonoBehaviour
         this.ActivateMissions();
         if (!_skip && !_restart)
         {
-            this.MissionEnd(_index);
+            this.MissionEnd(_complete);
         }
-        this.timer = (float)0;
+        this.timer = 0;
         this.condition_0 = 0;
-        this.point = (Transform)null;
+        this.point = null;
         this.activate = false;
         int j = 0;
-        int childIndex = this.objects.Count;
-        while (j < childIndex)
+        int count = this.objects.Count;
+        while (j < count)
         {
-            if ((Object)this.objects[j])
+            if (this.objects[j])
             {
-                if ((Object)(sc_man)((Component)this.objects[j]).GetComponent(typeof(sc_man)))
+                if ((sc_man)this.objects[j].GetComponent(typeof(sc_man)))
                 {
                     // Men still in a vehicle are made to get out before being flagged for
                     // deletion.
-                    if (
-            !((sc_man)((Component)this.objects[j]).GetComponent(typeof(sc_man))).death && RuntimeServices.EqualityOperator(((sc_man)((Component)this.objects[j]).GetComponent(typeof(sc_man))).doing,
-                          "sit_vehicle")
-          )
+                    if (!((sc_man)this.objects[j].GetComponent(typeof(sc_man))).death
+                        && ((sc_man)this.objects[j].GetComponent(typeof(sc_man))).doing == "sit_vehicle")
                     {
-                        ((sc_man)((Component)this.objects[j]).GetComponent(typeof(sc_man))).GoOutVehicle();
+                        ((sc_man)this.objects[j].GetComponent(typeof(sc_man))).GoOutVehicle();
                     }
-                    if ((Object)(sc_band)((Component)this.objects[j]).GetComponent(typeof(sc_band)))
+                    if ((sc_band)this.objects[j].GetComponent(typeof(sc_band)))
                     {
-                        ((sc_band)((Component)this.objects[j]).GetComponent(typeof(sc_band))).boss = (Transform)
-                                null;
+                        ((sc_band)this.objects[j].GetComponent(typeof(sc_band))).boss = null;
                     }
-                    ((sc_man)((Component)this.objects[j]).GetComponent(typeof(sc_man))).dellete = true;
+                    ((sc_man)this.objects[j].GetComponent(typeof(sc_man))).dellete = true;
                     // On restart, men are also moved far away at once, so they cannot stand in the
                     // way of the new spawn.
                     if (this.have_to_restart)
                     {
-                        ((Component)this.objects[j]).transform.position = new Vector3(
-                            10000f, 10000f, 1f);
+                        this.objects[j].position = new Vector3(10000f, 10000f, 1f);
                     }
                 }
-                else if (
-          (Object)(sc_vehicle)((Component)this.objects[j]).GetComponent(typeof(sc_vehicle))
-        )
+                else if ((sc_vehicle)this.objects[j].GetComponent(typeof(sc_vehicle)))
                 {
-                    ((sc_vehicle)((Component)this.objects[j]).GetComponent(typeof(sc_vehicle))).health_bar = false;
-                    ((sc_vehicle)((Component)this.objects[j]).GetComponent(typeof(sc_vehicle))).dellete = true;
+                    ((sc_vehicle)this.objects[j].GetComponent(typeof(sc_vehicle))).health_bar = false;
+                    ((sc_vehicle)this.objects[j].GetComponent(typeof(sc_vehicle))).dellete = true;
                     if (this.have_to_restart)
                     {
                         // A vehicle the player is driving is left in place so the player is not
                         // moved with it.
-                        if (
-              !(bool)((Object)((sc_vehicle)((Component)this.objects[j])
-                              .GetComponent(typeof(sc_vehicle))).driver)
-            ||
-            ((Object)((sc_vehicle)((Component)this.objects[j])
-             .GetComponent(typeof(sc_vehicle))).driver && !((sc_man)((Component)((sc_vehicle)((Component)this.objects[j]).GetComponent(typeof(sc_vehicle)))
-               .driver).GetComponent(typeof(sc_man))).player)
-          )
+                        if (!((sc_vehicle)this.objects[j].GetComponent(typeof(sc_vehicle))).driver
+                            || (((sc_vehicle)this.objects[j].GetComponent(typeof(sc_vehicle))).driver
+                                && !((sc_man)((sc_vehicle)this.objects[j].GetComponent(typeof(sc_vehicle))).driver.GetComponent(typeof(sc_man))).player))
                         {
-                            ((Component)this.objects[j]).transform.position = new Vector3(
-                                10000f, 10000f, 1f);
+                            this.objects[j].position = new Vector3(10000f, 10000f, 1f);
                         }
                     }
                 }
                 else
                 {
                     // Anything that is neither man nor vehicle is destroyed outright.
-                    Object.Destroy((Object)((Component)this.objects[j]).gameObject);
+                    Object.Destroy(this.objects[j].gameObject);
                 }
             }
-            ;
             ++j;
         }
         this.objects.Clear();
-        ((sc_man)((Component)this.player).GetComponent(typeof(sc_man))).team = 0;
-        ((Behaviour)this.label_timer).enabled = false;
+        ((sc_man)this.player.GetComponent(typeof(sc_man))).team = 0;
+        this.label_timer.enabled = false;
         if (this.have_to_restart)
         {
             this.have_to_restart = false;
         }
     }
 
-    public virtual void MissionEnd(bool _index)
+    public virtual void MissionEnd(bool _complete)
     {
         if (!this.have_to_restart)
         {
-            ((Component)this.label_1).gameObject.SetActive(true);
+            this.label_1.gameObject.SetActive(true);
         }
-        this.complete = _index;
-        this.misend_timer = (float)0;
+        this.complete = _complete;
+        this.misend_timer = 0;
         this.mission_end = true;
     }
 
@@ -416,19 +392,16 @@ public class sc_missions : MonoBehaviour
     public virtual void DrawText(Vector2 _position, string _text, GUIStyle _style)
     {
         GUI.color = Color.black;
-        GUI.Label(new Rect(_position.x, _position.y, (float)100, (float)100), _text,
-              _style);
+        GUI.Label(new Rect(_position.x, _position.y, 100, 100), _text, _style);
         GUI.color = Color.white;
-        GUI.Label(new Rect(
-                      _position.x + (float)4, _position.y + (float)4, (float)100, (float)100
-                    ), _text, _style);
+        GUI.Label(new Rect(_position.x + 4, _position.y + 4, 100, 100), _text, _style);
     }
 
     public virtual void DrawHelp(string[] _text)
     {
         this.text = _text;
-        ((Component)this.label_0).gameObject.SetActive(true);
-        this.help_timer = (float)0;
+        this.label_0.gameObject.SetActive(true);
+        this.help_timer = 0;
         this.help = true;
     }
 }
