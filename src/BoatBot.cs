@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class BoatBot : MonoBehaviour
@@ -34,12 +33,12 @@ public class BoatBot : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        if (!(bool)((Object)target))
+        if (!target)
         {
             return;
         }
-        test = transform.worldToLocalMatrix.MultiplyPoint(((Component)target).transform.position);
-        if ((transform.eulerAngles.y >= 180))
+        test = transform.worldToLocalMatrix.MultiplyPoint(target.position);
+        if (transform.eulerAngles.y >= 180)
         {
             angel = AngleBetweenVector2(target.position, transform.position) - (360 - transform.eulerAngles.y);
         }
@@ -49,9 +48,9 @@ public class BoatBot : MonoBehaviour
         }
         // A dead zone of ±0.2 in local x keeps the boat going straight instead of swinging between
         // left and right.
-        if ((transform.worldToLocalMatrix.MultiplyPoint(((Component)target).transform.position).x >= -0.2f))
+        if (transform.worldToLocalMatrix.MultiplyPoint(target.position).x >= -0.2f)
         {
-            if ((transform.worldToLocalMatrix.MultiplyPoint(((Component)target).transform.position).x <= 0.2f))
+            if (transform.worldToLocalMatrix.MultiplyPoint(target.position).x <= 0.2f)
             {
                 _direction = 0;
             }
@@ -69,9 +68,9 @@ public class BoatBot : MonoBehaviour
         {
             // A target at or behind the boat (local z ≤ 0) is skipped for the next waypoint, not
             // chased.
-            if ((transform.worldToLocalMatrix.MultiplyPoint(((Component)target).transform.position).z <= 0))
+            if (transform.worldToLocalMatrix.MultiplyPoint(target.position).z <= 0)
             {
-                target = ((TrafficSystemNode)((Component)target).GetComponent(typeof(TrafficSystemNode)))
+                target = ((TrafficSystemNode)target.GetComponent(typeof(TrafficSystemNode)))
                           .GetNextBoatPoint();
             }
             else
@@ -85,9 +84,9 @@ public class BoatBot : MonoBehaviour
         }
         // Within 10 units the waypoint counts as reached. The next waypoint must carry
         // TrafficSystemNode.
-        if ((Vector3.Distance(transform.position, target.position) < 10))
+        if (Vector3.Distance(transform.position, target.position) < 10)
         {
-            target = ((TrafficSystemNode)((Component)target).GetComponent(typeof(TrafficSystemNode)))
+            target = ((TrafficSystemNode)target.GetComponent(typeof(TrafficSystemNode)))
                        .GetNextBoatPoint();
         }
     }
@@ -98,21 +97,21 @@ public class BoatBot : MonoBehaviour
     public virtual float AngleBetweenVector2(Vector3 vec1, Vector3 vec2)
     {
         Vector3 angle = vec2 - vec1;
-        float num;
-        if ((vec2.x >= vec1.x))
+        float sign;
+        if (vec2.x >= vec1.x)
         {
-            num = 1f;
+            sign = 1f;
         }
         else
         {
-            num = -1f;
+            sign = -1f;
         }
-        return Vector3.Angle(Vector3.back, angle) * num;
+        return Vector3.Angle(Vector3.back, angle) * sign;
     }
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        if ((other.transform.root.tag == "Boat"))
+        if (other.transform.root.tag == "Boat")
         {
             boats.Add(other);
             move = false;
@@ -121,7 +120,7 @@ public class BoatBot : MonoBehaviour
 
     public virtual void OnTriggerExit(Collider other)
     {
-        if ((other.transform.root.tag == "Boat"))
+        if (other.transform.root.tag == "Boat")
         {
             // Moves on only when no boat is left inside; a boat destroyed inside sends no exit.
             boats.Remove(other);

@@ -63,82 +63,71 @@ public class PromoCode : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        this.Code = GUI.TextField(new Rect((float)((Screen.width / 2) - 200),
-                              (float)((Screen.height / 2) - 30), (float)400, (float)60), this.Code, this.GUistyle);
-        if (GUI.Button(new Rect((float)((Screen.width / 2) - 150),
-                        (float)((Screen.height / 2) + 30), (float)300, (float)50), "Enter"))
+        this.Code = GUI.TextField(new Rect(Screen.width / 2 - 200,
+                              Screen.height / 2 - 30, 400, 60), this.Code, this.GUistyle);
+        if (GUI.Button(new Rect(Screen.width / 2 - 150,
+                        Screen.height / 2 + 30, 300, 50), "Enter"))
         {
-            string text = this.Code;
             // Checked in order, so if two passwords were the same only the first would ever pay
             // out.
-            if ((text == this.password1))
+            if (this.Code == this.password1)
             {
-                if ((PlayerPrefs.GetInt(this.password1) == 0))
+                if (PlayerPrefs.GetInt(this.password1) == 0)
                 {
                     this.player_sc.MoneyAdd(this.Award1);
                     // Setting the flag right after paying is what limits each code to one use
                     // across sessions.
                     PlayerPrefs.SetInt(this.password1, 1);
-                    ((Component)this.InpManager).SendMessage("PromoEnterPassword",
-                             "Promo Correct!");
+                    this.InpManager.SendMessage("PromoEnterPassword", "Promo Correct!");
                 }
                 else
                 {
-                    ((Component)this.InpManager).SendMessage("PromoEnterPassword",
-                             "Promo already used!");
+                    this.InpManager.SendMessage("PromoEnterPassword", "Promo already used!");
                 }
             }
-            else if ((text == this.password2))
+            else if (this.Code == this.password2)
             {
-                if ((PlayerPrefs.GetInt(this.password2) == 0))
+                if (PlayerPrefs.GetInt(this.password2) == 0)
                 {
                     this.player_sc.MoneyAdd(this.Award2);
                     PlayerPrefs.SetInt(this.password2, 1);
-                    ((Component)this.InpManager).SendMessage("PromoEnterPassword",
-                             "Promo Correct!");
+                    this.InpManager.SendMessage("PromoEnterPassword", "Promo Correct!");
                 }
                 else
                 {
-                    ((Component)this.InpManager).SendMessage("PromoEnterPassword",
-                             "Promo already used!");
+                    this.InpManager.SendMessage("PromoEnterPassword", "Promo already used!");
                 }
             }
-            else if ((text == this.password3))
+            else if (this.Code == this.password3)
             {
-                if ((PlayerPrefs.GetInt(this.password3) == 0))
+                if (PlayerPrefs.GetInt(this.password3) == 0)
                 {
                     this.player_sc.MoneyAdd(this.Award3);
                     PlayerPrefs.SetInt(this.password3, 1);
-                    ((Component)this.InpManager).SendMessage("PromoEnterPassword",
-                             "Promo Correct!");
+                    this.InpManager.SendMessage("PromoEnterPassword", "Promo Correct!");
                 }
                 else
                 {
-                    ((Component)this.InpManager).SendMessage("PromoEnterPassword",
-                             "Promo already used!");
+                    this.InpManager.SendMessage("PromoEnterPassword", "Promo already used!");
                 }
             }
-            else if ((text == this.password4))
+            else if (this.Code == this.password4)
             {
-                if ((PlayerPrefs.GetInt(this.password4) == 0))
+                if (PlayerPrefs.GetInt(this.password4) == 0)
                 {
                     this.player_sc.MoneyAdd(this.Award4);
                     PlayerPrefs.SetInt(this.password4, 1);
-                    ((Component)this.InpManager).SendMessage("PromoEnterPassword",
-                             "Promo Correct!");
+                    this.InpManager.SendMessage("PromoEnterPassword", "Promo Correct!");
                 }
                 else
                 {
-                    ((Component)this.InpManager).SendMessage("PromoEnterPassword",
-                             "Promo already used!");
+                    this.InpManager.SendMessage("PromoEnterPassword", "Promo already used!");
                 }
             }
             else
             {
-                ((Component)this.InpManager).SendMessage("PromoEnterPassword",
-                         "Promo Incorrect!");
+                this.InpManager.SendMessage("PromoEnterPassword", "Promo Incorrect!");
             }
-            ;
         }
     }
 }

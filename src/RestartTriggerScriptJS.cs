@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class RestartTriggerScriptJS : MonoBehaviour
@@ -13,23 +12,23 @@ public class RestartTriggerScriptJS : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter(Collider collider)
     {
-        if ((Object)collider)
+        if (collider)
         {
             if (!this.collider_used)
             {
-                Transform collider2 = collider.transform;
+                Transform other = collider.transform;
                 // Player driving a vehicle, else the player on foot: one entry schedules one
                 // restart.
-                if ((Object)(sc_vehicle)((Component)collider2.root).GetComponent(typeof(sc_vehicle)) && (Object)((sc_vehicle)((Component)collider2.root).GetComponent(typeof(sc_vehicle))).driver && ((sc_man)((Component)((sc_vehicle)((Component)collider2.root).GetComponent(typeof(sc_vehicle))).driver).GetComponent(typeof(sc_man))).player)
+                if ((sc_vehicle)other.root.GetComponent(typeof(sc_vehicle)) && ((sc_vehicle)other.root.GetComponent(typeof(sc_vehicle))).driver && ((sc_man)((sc_vehicle)other.root.GetComponent(typeof(sc_vehicle))).driver.GetComponent(typeof(sc_man))).player)
                 {
-                    this.Invoke("RestartLevel", (float)3);
+                    this.Invoke("RestartLevel", 3);
                     this.collider_used = true;
                 }
-                else if ((Object)(sc_man)((Component)collider2).GetComponent(typeof(sc_man)))
+                else if ((sc_man)other.GetComponent(typeof(sc_man)))
                 {
-                    if (((sc_man)((Component)collider2).GetComponent(typeof(sc_man))).player)
+                    if (((sc_man)other.GetComponent(typeof(sc_man))).player)
                     {
-                        this.Invoke("RestartLevel", (float)3);
+                        this.Invoke("RestartLevel", 3);
                         this.collider_used = true;
                     }
                 }

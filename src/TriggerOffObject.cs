@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class TriggerOffObject : MonoBehaviour
@@ -20,15 +19,14 @@ public class TriggerOffObject : MonoBehaviour
     /// collider that carries sc_man itself counts, so a player inside a vehicle does not trigger
     /// it.
     /// </summary>
-    public virtual void OnTriggerEnter(Collider stayinside)
+    public virtual void OnTriggerEnter(Collider other)
     {
-        bool tf = true;
-        var _player = (sc_man)((Component)stayinside).GetComponent(typeof(sc_man));
-        if ((Object)_player)
+        var _player = (sc_man)other.GetComponent(typeof(sc_man));
+        if (_player)
         {
             if (_player.player)
             {
-                if ((OffObject.active == tf))
+                if (OffObject.active)
                 {
                     OffObject.SetActive(false);
                 }
@@ -36,10 +34,10 @@ public class TriggerOffObject : MonoBehaviour
         }
     }
 
-    public virtual void OnTriggerExit(Collider stayinside)
+    public virtual void OnTriggerExit(Collider other)
     {
-        var _player = (sc_man)((Component)stayinside).GetComponent(typeof(sc_man));
-        if ((Object)_player)
+        var _player = (sc_man)other.GetComponent(typeof(sc_man));
+        if (_player)
         {
             if (_player.player)
             {

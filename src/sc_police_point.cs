@@ -30,15 +30,9 @@ public class sc_police_point : MonoBehaviour
         
         if (near_point != null && near_point.Length > 0)
         {
-            int _i = 0;
-            
-            int _amount = near_point.Length;
-            
-            Transform[] _x = near_point;
-            
-            for (_i = 0; _i < _amount; _i++)
+            for (int _i = 0; _i < near_point.Length; _i++)
             {
-                if (_x[_i]) Gizmos.DrawLine(_x[_i].position, transform.position);
+                if (near_point[_i]) Gizmos.DrawLine(near_point[_i].position, transform.position);
             }
         }
     }
@@ -53,16 +47,12 @@ public class sc_police_point : MonoBehaviour
     
     void FindPoint()
     {
-        int _i = 0;
-        int _amount = near_point.Length;
-        Transform[] _x = near_point;
-        
-        for (_i = 0; _i < _amount; _i++)
+        for (int _i = 0; _i < near_point.Length; _i++)
         {
             // Each neighbour needs an sc_police_point. A link is one-way unless the neighbour also
             // lists this point.
-            if (_x[_i])
-                script_path.point_car[point.index].near_point.Add(((sc_police_point) _x[_i].GetComponent(typeof(sc_police_point))).point.index);
+            if (near_point[_i])
+                script_path.point_car[point.index].near_point.Add(((sc_police_point) near_point[_i].GetComponent(typeof(sc_police_point))).point.index);
         }
         
         // ClassPointCar is a class, so both lists hold the same object.

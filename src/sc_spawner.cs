@@ -49,11 +49,9 @@ public class sc_spawner : MonoBehaviour
 
     void Update()
     {
-        bool _true = true;
-    
         if (RaceFlag) {
         
-            if (((sc_raceflag) RaceFlag.GetComponent(typeof(sc_raceflag))).race_now == _true)
+            if (((sc_raceflag) RaceFlag.GetComponent(typeof(sc_raceflag))).race_now)
             {
                 // During a race, any listed vehicle more than 0 units from Player is despawned.
                 DestroyDistance = 0;
@@ -120,7 +118,7 @@ public class sc_spawner : MonoBehaviour
                 Destroy(((sc_vehicle) obj.gameObject.GetComponent(typeof(sc_vehicle))).place[i].man.gameObject);
         }
 
-        Destroy(obj.gameObject.gameObject);
+        Destroy(obj.gameObject);
     }
 
     /// <summary>

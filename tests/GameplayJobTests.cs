@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J7 to J16: promo codes, garage, pickups, triggers, boats, police points, race flag, traffic.</summary>
+/// <summary>Promo codes, garage, pickups, triggers, boats, police points, race flag, traffic.</summary>
 public class GameplayJobTests : SceneTest
 {
     [Fact]
-    public void J7_PromoCodePaysOnceThenSaysUsedOrIncorrect()
+    public void PromoCodePaysOnceThenSaysUsedOrIncorrect()
     {
         var promo = CityScene.Add<PromoCode>("Promo", null, Vector3.zero);
         (promo.player_sc, promo.InpManager) = (s.purse, s.input.transform);
@@ -26,7 +26,7 @@ public class GameplayJobTests : SceneTest
     }
 
     [Fact]
-    public void J8_GarageGivesTheSavedCarCyclesAtBothEndsAndRefillsThePadWhenDrivenOff()
+    public void GarageGivesTheSavedCarCyclesAtBothEndsAndRefillsThePadWhenDrivenOff()
     {
         Transform Shop(string name)
         {
@@ -73,7 +73,7 @@ public class GameplayJobTests : SceneTest
     }
 
     [Fact]
-    public void J9_MoneyIsPaidWithinOneUnitAndLeftMoneyGoesAfter20Seconds()
+    public void MoneyIsPaidWithinOneUnitAndLeftMoneyGoesAfter20Seconds()
     {
         var near = CityScene.Add<sc_money>("Money", null, new Vector3(0, 0, 0.5f));
         var far = CityScene.Add<sc_money>("Money", null, new Vector3(0, 0, 50));
@@ -86,7 +86,7 @@ public class GameplayJobTests : SceneTest
     }
 
     [Fact]
-    public void J10_ObjectDiesOnceWhenItsHealthRunsOut()
+    public void ObjectDiesOnceWhenItsHealthRunsOut()
     {
         var barrel = CityScene.Add<sc_object_death>("Barrel", null, Vector3.zero);
         barrel.health = 100;
@@ -105,7 +105,7 @@ public class GameplayJobTests : SceneTest
     }
 
     [Fact]
-    public void J11_PlayerDrivingIntoTheRestartTriggerLoadsTheLevelOnce()
+    public void PlayerDrivingIntoTheRestartTriggerLoadsTheLevelOnce()
     {
         var trigger = CityScene.Add<RestartTriggerScriptJS>("Restart", null, Vector3.zero);
         Transform car = Spawn(s.car, 0, 0);
@@ -119,7 +119,7 @@ public class GameplayJobTests : SceneTest
     }
 
     [Fact]
-    public void J12_ObjectIsHiddenWhileThePlayerOnFootIsInside()
+    public void ObjectIsHiddenWhileThePlayerOnFootIsInside()
     {
         var lamp = new GameObject("Lamp");
         var zone = CityScene.Add<TriggerOffObject>("Zone", null, Vector3.zero);
@@ -145,7 +145,7 @@ public class GameplayJobTests : SceneTest
     }
 
     [Fact]
-    public void J13_BoatSailsToItsWaypointTakesTheNextAndStopsForAnotherBoat()
+    public void BoatSailsToItsWaypointTakesTheNextAndStopsForAnotherBoat()
     {
         BoatBot boat = Boat(0, out Transform a, out Transform b);
         for (int i = 0; i < 1000 && boat.target == a; i++) Engine.Frame();
@@ -168,7 +168,7 @@ public class GameplayJobTests : SceneTest
     }
 
     [Fact]
-    public void J14_PolicePointsRegisterWithTheirIndexAndNeighboursAndDrawGizmos()
+    public void PolicePointsRegisterWithTheirIndexAndNeighboursAndDrawGizmos()
     {
         sc_police_point P(float x) => CityScene.Add<sc_police_point>("police", null, new Vector3(x, 0, 0));
         sc_police_point p0 = P(0), p1 = P(50), p2 = P(100);
@@ -185,7 +185,7 @@ public class GameplayJobTests : SceneTest
     }
 
     [Fact]
-    public void J15_RaceIsOnWhileTheCheckPointIsAtTheOnPointReadEvery11thFrame()
+    public void RaceIsOnWhileTheCheckPointIsAtTheOnPointReadEvery11thFrame()
     {
         Engine.Frame();
         Assert.Equal("OnPoint", s.race_flag.OnPoint.name);
@@ -200,7 +200,7 @@ public class GameplayJobTests : SceneTest
     }
 
     [Fact]
-    public void J16_TrafficBeyond90GoesWithItsPassengersAllGoesInARaceAndCarsInViewAreChecked()
+    public void TrafficBeyond90GoesWithItsPassengersAllGoesInARaceAndCarsInViewAreChecked()
     {
         Transform Car(float z)
         {

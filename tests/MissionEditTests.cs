@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules of a step's set-up (J2): edits of men, cars, objects, the point and the player.</summary>
+/// <summary>The rules of a step's set-up: edits of men, cars, objects, the point and the player.</summary>
 public class MissionEditTests : SceneTest
 {
     sc_man Man(int i) => Made(i).GetComponent<sc_man>();

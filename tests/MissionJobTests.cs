@@ -3,11 +3,11 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>J1 to J6: the missions, as the example's scene runs them.</summary>
+/// <summary>The missions, as the example's scene runs them.</summary>
 public class MissionJobTests : SceneTest
 {
     [Theory, InlineData(false), InlineData(true)]
-    public void J1_OnlyTheSavedOrInspectorMissionIsShownAndDrivingInStartsIt(bool test)
+    public void OnlyTheSavedOrInspectorMissionIsShownAndDrivingInStartsIt(bool test)
     {
         Transform m1 = Spawn(s.mission.transform, 0, 0);
         m1.name = "Mission_1";
@@ -30,7 +30,7 @@ public class MissionJobTests : SceneTest
     }
 
     [Fact]
-    public void J2_StepSpawnsCarsMenAndObjectsThenEditsThem()
+    public void StepSpawnsCarsMenAndObjectsThenEditsThem()
     {
         Transform box = CityScene.Add<Transform>("Box", s.prefabs, Vector3.zero);
         Step.create.create_car[0].health_bar = Step.create.create_car[0].racer = true;
@@ -56,7 +56,7 @@ public class MissionJobTests : SceneTest
     }
 
     [Fact]
-    public void J3_ReachingTheFinishPaysSavesAndShowsTheResultThenLoadsTheLevel()
+    public void ReachingTheFinishPaysSavesAndShowsTheResultThenLoadsTheLevel()
     {
         s.mission.LoadNewScene = true;
         StartMission();
@@ -72,7 +72,7 @@ public class MissionJobTests : SceneTest
     }
 
     [Fact]
-    public void J4_RestartFailsTheMissionAndMovesItsCarAwayAndHelpShowsTheStepText()
+    public void RestartFailsTheMissionAndMovesItsCarAwayAndHelpShowsTheStepText()
     {
         Step.draw_text = true;
         Step.text = new[] { "Go", "Reach the finish" };
@@ -98,7 +98,7 @@ public class MissionJobTests : SceneTest
     }
 
     [Fact]
-    public void J5_KeyMFailsAndKeyNCompletesWith5000()
+    public void KeyMFailsAndKeyNCompletesWith5000()
     {
         Transform m1 = Spawn(s.mission.transform, 0, 0);
         m1.name = "Mission_1";
@@ -117,7 +117,7 @@ public class MissionJobTests : SceneTest
     }
 
     [Fact]
-    public void J6_EditingAddsAndRemovesTheLastEntryAndClearEventsResetsTheRun()
+    public void EditingAddsAndRemovesTheLastEntryAndClearEventsResetsTheRun()
     {
         Engine.Frame();
         sc_mission m = s.mission;

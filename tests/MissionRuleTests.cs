@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules of a step's conditions (J3) and edits (J2).</summary>
+/// <summary>The rules of a step's conditions and edits.</summary>
 public class MissionRuleTests : SceneTest
 {
     Transform Box => CityScene.Add<Transform>("Box", s.prefabs, Vector3.zero);
