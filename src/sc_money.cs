@@ -25,6 +25,4 @@ public class sc_money : MonoBehaviour
             Destroy(gameObject);
         }
     }
-	
-	void Main(){}
 }

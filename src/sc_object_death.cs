@@ -23,6 +23,4 @@ public class sc_object_death : MonoBehaviour
             if (object_death) object_death.gameObject.SetActive(true);
         }
     }
-	
-	void Main(){}
 }

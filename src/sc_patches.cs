@@ -45,6 +45,4 @@ public class sc_patches : MonoBehaviour
     public List<ClassPointMan> point_man = new List<ClassPointMan>();
     public List<ClassPointMan> point_man_build = new List<ClassPointMan>();
     public List<ClassPointCar> point_police = new List<ClassPointCar>();
-	
-	void Main(){}
 }

@@ -58,6 +58,4 @@ public class sc_police_point : MonoBehaviour
         // ClassPointCar is a class, so both lists hold the same object.
         script_path.point_police.Add(script_path.point_car[point.index]);
     }
-	
-	void Main(){}
 }

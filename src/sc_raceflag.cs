@@ -34,6 +34,4 @@ public class sc_raceflag : MonoBehaviour
             
         } else tick_counter++;
     }
-	
-	void Main(){}
 }

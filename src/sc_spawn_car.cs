@@ -249,6 +249,4 @@ public class sc_spawn_car : MonoBehaviour
         help_num = _num;
         help = true;
     }
-	
-	void Main(){}
 }

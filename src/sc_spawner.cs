@@ -157,6 +157,4 @@ public class sc_spawner : MonoBehaviour
         }
         return nodeList.ToArray();
     }
-
-	void Main(){}
 }
